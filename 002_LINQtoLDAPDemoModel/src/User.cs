@@ -1,0 +1,80 @@
+using System.Collections.Generic;
+using System.DirectoryServices.Protocols;
+using System.Linq;
+using LinqToLdap;
+
+namespace LINQtoLDAPDemo_Model
+{
+    /// <summary>
+    ///     Stores properties of a user object exposed as attributes in LDAP directory services.
+    /// </summary>
+    public class User
+    {
+        /// <summary>
+        /// Group membership checks compare this computed value with the stored member DNs by exact
+        /// string, so both must use the same format.
+        /// </summary>
+        public string DistinguishedName
+        {
+            // format is - "CN=<name>,CN=Users,DC=<domain>,DC=<com>"
+            get { return string.Format("CN={0} {1},CN=Users,{2}", this.FirstName, this.LastName, System.Configuration.ConfigurationSettings.AppSettings["ldapPartition"]); }
+            // Assigned values are ignored, so the value always follows FirstName and LastName.
+            set { }
+        }
+        public string CN { get; set; }
+        public string Manager { get; set; }
+        public int EmployeeID { get; set; }
+        public string LastName { get; set; }
+        public string FirstName { get; set; }
+        public string Notes { get; set; }
+        public string HomePhone { get; set; }
+        public string Title { get; set; }
+        public string TitleOfCourtesy { get; set; }
+        public string DisplayName { get; set; }
+
+        public static User[] GetAllUsers()
+        {
+            using (var ldapContext = LINQtoLDAPDemo_Model.ConfiguredDirectoryContext.DirectoryContext)
+            {
+                // ToArray runs the query while the context is still open.
+                var users = ldapContext.Query<User>
+                (SearchScope.Subtree).ToArray();
+
+                return users;
+            }
+        }
+
+        public static List<LinqToLdap.Collections.ILdapPage<User>> GetAllUsers_PageTest(int pageSize)
+        {
+            using (var ldapContext = LINQtoLDAPDemo_Model.ConfiguredDirectoryContext.DirectoryContext)
+            {
+                var _pages = new List<LinqToLdap.Collections.ILdapPage<User>>();
+                LinqToLdap.Collections.ILdapPage<User> page = null;
+
+                //select query  page on demand via offset
+                do
+                {
+                    // The first page uses pageSize, and later pages use the previous page's size
+                    // and NextPage. All pages are collected before the context is disposed, and
+                    // there is at least one even when empty.
+                    if (page == null)
+                        page = ldapContext.Query<LINQtoLDAPDemo_Model.User>().ToPage(pageSize);
+                    else page = ldapContext.Query<LINQtoLDAPDemo_Model.User>().ToPage(page.PageSize, page.NextPage);
+                    _pages.Add(page);
+                } while (page.HasNextPage);
+                
+                return _pages;
+            }
+        }
+
+        /// <summary>
+        /// Overrides the default ToString() method for this class.
+        /// </summary>
+        /// <returns>Returns the string representation of this class. In this case, the DisplayName property is returned.</returns>
+        public override string ToString()
+        {
+            return DisplayName;
+        }
+    }
+
+}
