@@ -8,6 +8,7 @@ using LinqToLdap.Mapping;
 using System.Configuration;
 
 using LinqToLdap;
+using LINQtoLDAPDemo_Model;
 
 namespace LINQtoLDAPDemo_ConnectionPoolExample
 {
