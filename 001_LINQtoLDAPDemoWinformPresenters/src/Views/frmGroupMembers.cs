@@ -14,6 +14,7 @@ namespace LINQtoLDAPDemo_Winform.Views
     {
         private GroupMembersPresenter presenter;
 
+        #region Constructor
         public frmGroupMembers()
         {
             InitializeComponent();
@@ -21,6 +22,7 @@ namespace LINQtoLDAPDemo_Winform.Views
             // Attached only now, since binding the groups while the presenter loads selects the first one.
             this.cboGroups.SelectedIndexChanged += new System.EventHandler(this.cboGroups_SelectedIndexChanged);
         }
+        #endregion
 
         #region Presenter Calls
         public void SetGroupsBindingSource(Group[] _groups)
