@@ -67,7 +67,7 @@ namespace LinqToLdap.Mapping
         internal T Read(LdapEntry _entry)
         {
             T item = Activator.CreateInstance<T>();
-            DistinguishedNameMapping.Property.SetValue(item, _entry.DN);
+            DistinguishedNameMapping.Property.SetValue(item, _entry.getAttribute(DistinguishedNameMapping.AttributeName).StringValue);
             foreach (var mapping in Properties)
             {
                 LdapAttribute attribute = _entry.getAttribute(mapping.AttributeName);
