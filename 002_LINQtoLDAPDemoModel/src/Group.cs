@@ -16,14 +16,10 @@ namespace LINQtoLDAPDemo_Model
         public string[] Members { get; set; }
 
         /// <summary>
-        /// Returns the Distinguished Name of this group.
+        /// Returns the Distinguished Name of this group, as read from the directory.
         /// </summary>
-        public string DistinguishedName { get { // format is - "CN=<name>,CN=Groups,DC=<domain>,DC=<com>"
-                // Built from Name and the "ldapPartition" app setting. For example, Name "Sales"
-                // with partition "DC=corp,DC=local" gives "CN=Sales,CN=Groups,DC=corp,DC=local".
-                return string.Format("CN={0},CN=Groups,{1}",Name,System.Configuration.ConfigurationSettings.AppSettings["ldapPartition"]); }
-            // Assigned values are discarded, so the Distinguished Name always follows Name.
-            set { } }
+        public string DistinguishedName { get; // format is - "CN=<name>,CN=Groups,DC=<domain>,DC=<com>"
+            set; }
 
         /// <summary>
         /// Take the current attribute values of this object and write them to the directory object of this Group.

@@ -11,15 +11,14 @@ namespace LINQtoLDAPDemo_Model
     public class User
     {
         /// <summary>
-        /// Group membership checks compare this computed value with the stored member DNs by exact
-        /// string, so both must use the same format.
+        /// Group membership checks compare this value, as read from the directory, with the stored
+        /// member DNs by exact string.
         /// </summary>
         public string DistinguishedName
         {
             // format is - "CN=<name>,CN=Users,DC=<domain>,DC=<com>"
-            get { return string.Format("CN={0} {1},CN=Users,{2}", this.FirstName, this.LastName, System.Configuration.ConfigurationSettings.AppSettings["ldapPartition"]); }
-            // Assigned values are ignored, so the value always follows FirstName and LastName.
-            set { }
+            get;
+            set;
         }
         public string CN { get; set; }
         public string Manager { get; set; }

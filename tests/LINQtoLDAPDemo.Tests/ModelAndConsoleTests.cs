@@ -59,6 +59,8 @@ namespace LINQtoLDAPDemo.Tests
             Assert.Equal("CN=Andrew Fuller,CN=Users,DC=northwind,DC=local", nancy.Manager);
             Assert.Equal("Ms.", nancy.TitleOfCourtesy);
             Assert.Equal("(206) 555-9857", nancy.HomePhone);
+            // A CN other than first and last name is kept as the directory holds it.
+            Assert.Equal("CN=Pat Simpson,CN=Users,DC=northwind,DC=local", users.Single(u => u.EmployeeID == 20).DistinguishedName);
         }
 
         [Fact]
