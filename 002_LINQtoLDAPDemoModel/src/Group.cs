@@ -18,8 +18,8 @@ namespace LINQtoLDAPDemo_Model
         /// <summary>
         /// Returns the Distinguished Name of this group, as read from the directory.
         /// </summary>
-        public string DistinguishedName { get; // format is - "CN=<name>,CN=Groups,DC=<domain>,DC=<com>"
-            set; }
+        // format is - "CN=<name>,CN=Groups,DC=<domain>,DC=<com>"
+        public string DistinguishedName { get; set; }
 
         /// <summary>
         /// Take the current attribute values of this object and write them to the directory object of this Group.
