@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Configuration;
-using System.Collections.Generic;
 using System.Linq.Expressions;
 using LinqToLdap.Mapping;
-using System.Configuration;
 
 using LinqToLdap;
 using LINQtoLDAPDemo_Model;
