@@ -84,21 +84,21 @@ namespace LINQtoLDAPDemo_ConnectionPoolExample
         private static User[] GetEmployeesByManagerDN(string managerDN)
         {
             // Stays null when the query throws, so callers must handle a null array.
-            User[] managers = null;
+            User[] employees = null;
             try
             {
                 using (var context = new DirectoryContext())
                 {
                     //get subordinates for each manager:
                     var query = context.Query<User>().Where(u => u.Manager.Equals(managerDN)).Take(COUNT);
-                    managers = query.ToArray();
+                    employees = query.ToArray();
                 }
             }
             catch (System.Exception e)
             {
                 Console.WriteLine(e.Message);
             }
-            return managers;
+            return employees;
        }
     }
 
