@@ -49,10 +49,8 @@ namespace LINQtoLDAPDemo_Model
             {
                 // ToArray runs the query before the context is disposed at the end of the using
                 // block.
-                var caseAdministrators = ldapContext.Query<Group>
+                return ldapContext.Query<Group>
                 (SearchScope.Subtree).ToArray();
-
-                return caseAdministrators;
             }
         }
 

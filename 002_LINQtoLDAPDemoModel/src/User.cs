@@ -36,10 +36,8 @@ namespace LINQtoLDAPDemo_Model
             using (var ldapContext = LINQtoLDAPDemo_Model.ConfiguredDirectoryContext.DirectoryContext)
             {
                 // ToArray runs the query while the context is still open.
-                var users = ldapContext.Query<User>
+                return ldapContext.Query<User>
                 (SearchScope.Subtree).ToArray();
-
-                return users;
             }
         }
 
