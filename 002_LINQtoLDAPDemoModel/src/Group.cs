@@ -66,7 +66,7 @@ namespace LINQtoLDAPDemo_Model
         {
             using (var ldapContext = LINQtoLDAPDemo_Model.ConfiguredDirectoryContext.DirectoryContext)
             {
-                var _queryPage = new List<LinqToLdap.Collections.ILdapPage<User>>();
+                var queryPages = new List<LinqToLdap.Collections.ILdapPage<User>>();
                 LinqToLdap.Collections.ILdapPage<User> queryPage = null;
 
                 string[] nonGroupMemberDNs;
@@ -143,11 +143,11 @@ namespace LINQtoLDAPDemo_Model
                                 .OrderBy(u => u.DisplayName).ToPage(queryPage.PageSize, queryPage.NextPage);
                         }
                     }
-                    _queryPage.Add(queryPage);
+                    queryPages.Add(queryPage);
                 } while (queryPage.HasNextPage);
                 // All pages are fetched before returning, because the context is disposed when the
                 // using block ends.
-                return _queryPage;
+                return queryPages;
             }
         }
 

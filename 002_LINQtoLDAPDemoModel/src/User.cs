@@ -45,7 +45,7 @@ namespace LINQtoLDAPDemo_Model
         {
             using (var ldapContext = LINQtoLDAPDemo_Model.ConfiguredDirectoryContext.DirectoryContext)
             {
-                var _pages = new List<LinqToLdap.Collections.ILdapPage<User>>();
+                var pages = new List<LinqToLdap.Collections.ILdapPage<User>>();
                 LinqToLdap.Collections.ILdapPage<User> page = null;
 
                 //select query  page on demand via offset
@@ -57,10 +57,10 @@ namespace LINQtoLDAPDemo_Model
                     if (page == null)
                         page = ldapContext.Query<LINQtoLDAPDemo_Model.User>().ToPage(pageSize);
                     else page = ldapContext.Query<LINQtoLDAPDemo_Model.User>().ToPage(page.PageSize, page.NextPage);
-                    _pages.Add(page);
+                    pages.Add(page);
                 } while (page.HasNextPage);
                 
-                return _pages;
+                return pages;
             }
         }
 
