@@ -89,7 +89,7 @@ namespace LINQtoLDAPDemo_Winform.Presenters
             string[] userDNs = _users.Select(u => u.DistinguishedName).ToArray();
             // Matching is exact and case-sensitive. A DN not in the group is simply ignored, and
             // the remaining members keep their order.
-            _group.Members = _group.Members.Where(m => !userDNs.Contains(m)).Select(m => m).ToArray();
+            _group.Members = _group.Members.Where(m => !userDNs.Contains(m)).ToArray();
             this.UpdateGroupMembers(_group);
 
             // update the page numbers

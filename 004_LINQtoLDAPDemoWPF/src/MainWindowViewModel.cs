@@ -124,7 +124,7 @@ namespace LINQtoLDAPDemo_WPF
 		{
 			var userDNs = _users.Select(u => u.DistinguishedName).ToArray();
 			// DNs not in the group are ignored, so the member list is unchanged for them.
-			_group.Members = _group.Members.Where(m => !userDNs.Contains(m)).Select(m => m).ToArray();
+			_group.Members = _group.Members.Where(m => !userDNs.Contains(m)).ToArray();
 			_group.Update();
 			ReloadViewData(_group);
 		}
