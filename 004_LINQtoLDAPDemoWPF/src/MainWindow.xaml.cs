@@ -1,5 +1,3 @@
-using System.Linq;
-
 namespace LINQtoLDAPDemo_WPF
 {
 	using System.Windows;
