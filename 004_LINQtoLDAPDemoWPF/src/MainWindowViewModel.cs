@@ -94,14 +94,14 @@ namespace LINQtoLDAPDemo_WPF
 			// Totals are set first because the page-number setters reject values above them.
 			TotalNonMemberPages = 1;
 			TotalMemberPages = 1;
-			NonMemberPageNum = 1;
-			MemberPageNum = 1;
+			NonMemberPageNum = minPageNum;
+			MemberPageNum = minPageNum;
 
 			ChangeGroupCommand = new GalaSoft.MvvmLight.Command.RelayCommand<Group>(ReloadViewData);
 			// Previous is enabled above page 1 and Next below the total.
-			PreviousNonMemberPageCommand = new GalaSoft.MvvmLight.Command.RelayCommand(LoadPreviousNonMemberPage, () => NonMemberPageNum > 1);
+			PreviousNonMemberPageCommand = new GalaSoft.MvvmLight.Command.RelayCommand(LoadPreviousNonMemberPage, () => NonMemberPageNum > minPageNum);
 			NextNonMemberPageCommand = new GalaSoft.MvvmLight.Command.RelayCommand(LoadNextNonMemberPage, () => NonMemberPageNum < TotalNonMemberPages);
-			PreviousMemberPageCommand = new GalaSoft.MvvmLight.Command.RelayCommand(LoadPreviousMemberPage, () => MemberPageNum > 1);
+			PreviousMemberPageCommand = new GalaSoft.MvvmLight.Command.RelayCommand(LoadPreviousMemberPage, () => MemberPageNum > minPageNum);
 			NextMemberPageCommand = new GalaSoft.MvvmLight.Command.RelayCommand(LoadNextMemberPage, () => MemberPageNum < TotalMemberPages);
 		}
 
